@@ -1,0 +1,65 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// While needFlash is set, the colour moves between startColor and colorFlash over 0.6 s in each
+/// direction.
+/// </summary>
+public class FlashBar : MonoBehaviour
+{
+
+    public bool needFlash;
+    public Color colorFlash;
+    private Image thisIm;
+    private float timer;
+    private bool up;
+    private Color startColor;
+    private bool colorOne;
+
+    // Use this for initialization
+    void Start()
+    {
+        thisIm = GetComponent<Image>();
+        timer = 0f;
+        startColor = thisIm.color;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (needFlash == true)
+        {
+            // colorOne records that flashing ran, so startColor is restored only once after it
+            // stops.
+            colorOne = true;
+            if (up)
+            {
+                timer = timer + Time.deltaTime;
+                thisIm.color = Color.Lerp(startColor, colorFlash, timer / 0.6f);
+
+                if (timer >= 0.6f)
+                {
+                    up = false;
+                }
+            }
+            else
+            {
+                timer = timer - Time.deltaTime;
+                thisIm.color = Color.Lerp(colorFlash, startColor, timer / 0.6f);
+
+                if (timer <= 0f)
+                {
+                    up = true;
+                }
+            }
+        }
+        else
+        {
+            if (colorOne == true)
+            {
+                thisIm.color = startColor;
+                colorOne = false;
+            }
+        }
+    }
+}

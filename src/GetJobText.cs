@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Assets.Source.Routine;
+using Assets.Source.Missions;
+
+/// <summary>
+/// Start and Update are empty, so the component has no behaviour.
+/// </summary>
+public class GetJobText : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+    }
+}

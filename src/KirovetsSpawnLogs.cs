@@ -1,0 +1,112 @@
+using UnityEngine;
+
+/// <summary>
+/// Caches the trailers' and logs' local poses at start, so logs can be put back and then shown or
+/// hidden together.
+/// </summary>
+public class KirovetsSpawnLogs : MonoBehaviour
+{
+    public Transform trailer;
+    public Transform trailer2;
+    public Transform[] loggingTruckLogs;
+    public Transform[] loggingTruckLogs2;
+
+    private Vector3 initialTrailerPosition;
+    private Vector3 initialTrailerPosition2;
+    private Quaternion initialTrailerRotation;
+    private Quaternion initialTrailerRotation2;
+
+    private Vector3[] initilaLogsPos;
+    private Quaternion[] initialLogsRot;
+
+    private Vector3[] initilaLogsPos2;
+    private Quaternion[] initialLogsRot2;
+
+    // Use this for initialization
+    void Start()
+    {
+        // Poses are cached only in free ride; in other regimes the pose arrays stay unallocated.
+        if (PlayerData.GameRegime != GameRegime.Free)
+        {
+            return;
+        }
+        CashInitialValues();
+    }
+
+    private void CashInitialValues()
+    {
+        initialTrailerPosition = trailer.localPosition;
+        initialTrailerRotation = trailer.localRotation;
+
+        initialTrailerPosition2 = trailer2.localPosition;
+        initialTrailerRotation2 = trailer2.localRotation;
+
+        // Arrays are sized to each log list, so an index matches the log in the same slot.
+        initilaLogsPos = new Vector3[loggingTruckLogs.Length];
+        initialLogsRot = new Quaternion[loggingTruckLogs.Length];
+
+        for (int i = 0; i < loggingTruckLogs.Length - 1; i++)
+        {
+            initilaLogsPos[i] = loggingTruckLogs[i].localPosition;
+            initialLogsRot[i] = loggingTruckLogs[i].localRotation;
+        }
+
+        initilaLogsPos2 = new Vector3[loggingTruckLogs2.Length];
+        initialLogsRot2 = new Quaternion[loggingTruckLogs2.Length];
+
+        for (int i = 0; i < loggingTruckLogs2.Length - 1; i++)
+        {
+            initilaLogsPos2[i] = loggingTruckLogs2[i].localPosition;
+            initialLogsRot2[i] = loggingTruckLogs2[i].localRotation;
+        }
+    }
+
+    private void FreeRideTaskController_TurnOffLogs()
+    {
+        // Poses are restored before hiding, so the logs reappear at their start places when turned
+        // on.
+        SetInitialTransforms();
+
+        foreach (var l in loggingTruckLogs)
+        {
+            l.gameObject.SetActive(false);
+        }
+
+        foreach (var l in loggingTruckLogs2)
+        {
+            l.gameObject.SetActive(false);
+        }
+    }
+
+    private void FreeRideTaskController_TurnOnLogs()
+    {
+        SetInitialTransforms();
+
+        foreach (var l in loggingTruckLogs)
+        {
+            l.gameObject.SetActive(true);
+
+        }
+
+        foreach (var l in loggingTruckLogs2)
+        {
+            l.gameObject.SetActive(true);
+
+        }
+    }
+
+    private void SetInitialTransforms()
+    {
+        for (int i = 0; i < loggingTruckLogs.Length - 1; i++)
+        {
+            loggingTruckLogs[i].localPosition = initilaLogsPos[i];
+            loggingTruckLogs[i].localRotation = initialLogsRot[i];
+        }
+
+        for (int i = 0; i < loggingTruckLogs2.Length - 1; i++)
+        {
+            loggingTruckLogs2[i].localPosition = initilaLogsPos2[i];
+            loggingTruckLogs2[i].localRotation = initialLogsRot2[i];
+        }
+    }
+}

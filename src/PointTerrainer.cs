@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// Use on any child of the terrain to set it on it's surface
+
+public class PointTerrainer : MonoBehaviour {
+
+	/// <summary>
+	/// Children are found recursively, so every descendant is dropped, not just direct children.
+	/// </summary>
+	[ContextMenu ("Put all childes on terrain")]
+	public void PutAllChildesOnTerrain ()
+	{
+		Transform[] childes = GetComponent <Transform>().GetComponentsInChildren <Transform>(); // First item of all childes will be this object itself. So no worries.
+		float maxHeight = Terrain.activeTerrain.SampleHeight (transform.position) + 10000;
+		
+		for (int i = 0; i < childes.Length; i++) {
+			childes [i] = PutPointOnTerrain (childes [i]);
+		}
+	}
+		
+	[ContextMenu ("Put point on terrain")]
+	public void PutPointOnTerrain ()
+	{
+		RaycastHit hit;
+		Physics.Raycast (transform.position, Vector3.down, out hit, 9000);
+		transform.position = hit.point;
+	}
+
+	/// <summary>
+	/// Casts straight down up to 9000 units and moves the transform to the first hit.
+	/// </summary>
+	public Transform PutPointOnTerrain (Transform tr)
+	{
+		RaycastHit hit;
+		Physics.Raycast (tr.position, Vector3.down, out hit, 9000);
+		tr.position = hit.point;
+		return tr;
+	}
+
+}

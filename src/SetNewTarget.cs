@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SetNewTarget : MonoBehaviour
+{
+    [SerializeField]
+    Transform newTarget;
+
+    TowController tow;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+}
