@@ -356,6 +356,7 @@ public class GameManager : MonoBehaviour
 
     public void TutorialCompletedLogging()
     {
+        PlayerData.instance.TutorialCompletedTimber();
         PlayerData.instance.SaveData();
     }
 

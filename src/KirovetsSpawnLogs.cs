@@ -25,6 +25,8 @@ public class KirovetsSpawnLogs : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        FreeRideTaskController.TurnOffLogs += FreeRideTaskController_TurnOffLogs;
+        FreeRideTaskController.TurnOnLogs += FreeRideTaskController_TurnOnLogs;
         // Poses are cached only in free ride; in other regimes the pose arrays stay unallocated.
         if (PlayerData.GameRegime != GameRegime.Free)
         {

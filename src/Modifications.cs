@@ -1,5 +1,7 @@
 using UnityEngine;
 
+namespace Assets.Source.Modifications
+{
 [RequireComponent(typeof(RCCCarControllerV2))]
 public class Modifications : MonoBehaviour
 {
@@ -30,4 +32,5 @@ public class Modifications : MonoBehaviour
         rcc.engineTorque += engineModification;
         rcc.brake += brakeModification;
     }
+}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Source.Modifications;
 
 [RequireComponent(typeof(Manipulator))]
 public class TowTruckModification : Modifications

@@ -14,7 +14,7 @@ public class URLButton : MonoBehaviour
      
      void SetCompanyName()
      {
-         var c = bundle.Substring(0, 15); 
+         var c = bundle.Substring(0, bundle.IndexOf('.', bundle.IndexOf('.') + 1)); 
          switch (c)
          {
              case("com.evrotro"):

@@ -65,7 +65,7 @@ public class UpgradeController : MonoBehaviour
 
     void OnEnable()
     {
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "Menu")
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "menu")
         {
             plCar = PlayerData.instance.GetCarOfType(GameManager.instance.playerCar.type);
         }
@@ -143,7 +143,7 @@ public class UpgradeController : MonoBehaviour
 
     public void UpgradeEngine()
     {
-        if (plCar.engineUpgrade <= PlayerData.EngineUpgrade.Count && PlayerData.EngineUpgrade[plCar.engineUpgrade] <= PlayerData.Gold)
+        if (plCar.engineUpgrade < PlayerData.EngineUpgrade.Count && PlayerData.EngineUpgrade[plCar.engineUpgrade] <= PlayerData.Gold)
         {
             // The price is read at the current level before the level is raised; UpdateValues then
             // shows the next price, and SaveData persists both gold and level.
@@ -156,7 +156,7 @@ public class UpgradeController : MonoBehaviour
 
     public void UpgradeBreaks()
     {
-        if (plCar.brakeUpgrade <= PlayerData.BreaksUpgrade.Count && PlayerData.BreaksUpgrade[plCar.brakeUpgrade] <= PlayerData.Gold)
+        if (plCar.brakeUpgrade < PlayerData.BreaksUpgrade.Count && PlayerData.BreaksUpgrade[plCar.brakeUpgrade] <= PlayerData.Gold)
         {
             PlayerData.Gold -= PlayerData.BreaksUpgrade[plCar.brakeUpgrade];
             plCar.brakeUpgrade++;
@@ -167,7 +167,7 @@ public class UpgradeController : MonoBehaviour
 
     public void UpgradeSteering()
     {
-        if (plCar.steerUpgrade <= PlayerData.SteerUpgrade.Count && PlayerData.SteerUpgrade[plCar.steerUpgrade] <= PlayerData.Gold)
+        if (plCar.steerUpgrade < PlayerData.SteerUpgrade.Count && PlayerData.SteerUpgrade[plCar.steerUpgrade] <= PlayerData.Gold)
         {
             PlayerData.Gold -= PlayerData.SteerUpgrade[plCar.steerUpgrade];
             plCar.steerUpgrade++;

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CarView : MonoBehaviour
+{
+    public CarType type;
+
+    public GameObject view
+    {
+        get { return gameObject; }
+    }
+}

@@ -1,0 +1,4 @@
+public enum EvacuationState
+{
+    Decoupled, Coupled, AttachedToCarOnPlatform
+}

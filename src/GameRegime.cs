@@ -1,0 +1,4 @@
+public enum GameRegime
+{
+    OnlyMissions, Free
+}

@@ -1,0 +1,4 @@
+public enum LightStates
+{
+    OFF, NEAR, FAR
+}

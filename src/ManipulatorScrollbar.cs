@@ -1,0 +1,6 @@
+/// <summary>
+/// The tow truck crane scrollbar.
+/// </summary>
+public class ManipulatorScrollbar : LoggingTruckManipulatorScrollbar
+{
+}

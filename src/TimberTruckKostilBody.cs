@@ -1,0 +1,6 @@
+/// <summary>
+/// The timber truck body damper.
+/// </summary>
+public class TimberTruckKostilBody : kostilBody
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class hands : MonoBehaviour
+{
+    public RCCCarControllerV2 rccCarControl;
+}

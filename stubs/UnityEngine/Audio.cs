@@ -1,0 +1,45 @@
+// Stand-in for UnityEngine audio: clips are named objects, sources keep their playing state; no sound is made.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length;
+
+        public AudioClip()
+        {
+        }
+
+        public AudioClip(string name)
+        {
+            this.name = name;
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public float volume = 1f;
+        public bool isPlaying;
+
+        /// <summary>
+        /// The last clip given to PlayOneShot, its volume scale and how many one-shots were played.
+        /// </summary>
+        public AudioClip lastOneShot;
+        public float lastOneShotVolume;
+        public int oneShotCount;
+
+        public void Play() { isPlaying = true; }
+
+        public void Stop() { isPlaying = false; }
+
+        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            lastOneShot = clip;
+            lastOneShotVolume = volumeScale;
+            oneShotCount++;
+        }
+    }
+}

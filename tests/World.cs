@@ -1,0 +1,7 @@
+using Xunit;
+
+// The engine stand-in is one static world, so the tests run one at a time.
+[CollectionDefinition("World", DisableParallelization = true)]
+public class World
+{
+}
