@@ -436,12 +436,13 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits 0.5 seconds before showing the lose screen; WaitForSeconds runs on scaled time.
+    /// Waits 0.5 seconds before pausing and showing the lose screen; WaitForSeconds runs on scaled
+    /// time, so it cannot wait in a paused game.
     /// </summary>
     IEnumerator ExplodeCar()
     {
-        Pause();
         yield return new WaitForSeconds(0.5f);
+        Pause();
         taskController.gameGUI.SetActive(false);
 
         //Tow Truck GUI
@@ -532,6 +533,7 @@ public class GameManager : MonoBehaviour
     public void LoadLast()
     {
         PlayerData.missionLevel = PlayerData.highestLevel;
+        PlayerData.instance.SaveData();
         SceneManager.LoadScene("game");
     }
 

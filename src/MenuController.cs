@@ -28,11 +28,14 @@ public class MenuController : MonoBehaviour
         garagePanel.SetActive(true);
     }
 
+    /// <summary>
+    /// The upgrade panel reads the car picked in the garage, so the garage opens first.
+    /// </summary>
     public void OpenUpgrade()
     {
-        mainPanel.SetActive(false);
-        garagePanel.SetActive(false);
+        OpenGarage();
         upgradePanel.SetActive(true);
+        garagePanel.SetActive(false);
     }
 
     public void MissionsRegime()

@@ -185,6 +185,11 @@ namespace UnityEngine
                 Object clone;
                 return map.TryGetValue(o, out clone) ? clone : o;
             }
+            if (value is Events.UnityEventBase)
+            {
+                // Runtime listeners are not copied to a clone.
+                return Activator.CreateInstance(value.GetType());
+            }
             Array array = value as Array;
             if (array != null && array.Rank == 1)
             {
