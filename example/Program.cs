@@ -39,7 +39,7 @@ public static class Program
         Host.Quit();
     }
 
-    static void Run(string line)
+    public static void Run(string line)
     {
         string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0 || w[0].StartsWith("#"))

@@ -1,7 +1,0 @@
-using Xunit;
-
-// The engine stand-in is one static world, so the tests run one at a time.
-[CollectionDefinition("World", DisableParallelization = true)]
-public class World
-{
-}
