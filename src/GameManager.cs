@@ -309,7 +309,8 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            outCar.view.AddComponent<Modifications>();
+            // A truck whose own modification is on it already gets no second one.
+            if (!outCar.view.GetComponent<Modifications>()) outCar.view.AddComponent<Modifications>();
             playerTransform = outCar.transform;
             // Uses the first RCCCarCamera found in the scene; the scene needs one.
             FindObjectOfType<RCCCarCamera>().playerCar = playerTransform;

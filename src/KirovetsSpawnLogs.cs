@@ -47,7 +47,7 @@ public class KirovetsSpawnLogs : MonoBehaviour
         initilaLogsPos = new Vector3[loggingTruckLogs.Length];
         initialLogsRot = new Quaternion[loggingTruckLogs.Length];
 
-        for (int i = 0; i < loggingTruckLogs.Length - 1; i++)
+        for (int i = 0; i < loggingTruckLogs.Length; i++)
         {
             initilaLogsPos[i] = loggingTruckLogs[i].localPosition;
             initialLogsRot[i] = loggingTruckLogs[i].localRotation;
@@ -56,7 +56,7 @@ public class KirovetsSpawnLogs : MonoBehaviour
         initilaLogsPos2 = new Vector3[loggingTruckLogs2.Length];
         initialLogsRot2 = new Quaternion[loggingTruckLogs2.Length];
 
-        for (int i = 0; i < loggingTruckLogs2.Length - 1; i++)
+        for (int i = 0; i < loggingTruckLogs2.Length; i++)
         {
             initilaLogsPos2[i] = loggingTruckLogs2[i].localPosition;
             initialLogsRot2[i] = loggingTruckLogs2[i].localRotation;
@@ -99,13 +99,13 @@ public class KirovetsSpawnLogs : MonoBehaviour
 
     private void SetInitialTransforms()
     {
-        for (int i = 0; i < loggingTruckLogs.Length - 1; i++)
+        for (int i = 0; i < loggingTruckLogs.Length; i++)
         {
             loggingTruckLogs[i].localPosition = initilaLogsPos[i];
             loggingTruckLogs[i].localRotation = initialLogsRot[i];
         }
 
-        for (int i = 0; i < loggingTruckLogs2.Length - 1; i++)
+        for (int i = 0; i < loggingTruckLogs2.Length; i++)
         {
             loggingTruckLogs2[i].localPosition = initilaLogsPos2[i];
             loggingTruckLogs2[i].localRotation = initialLogsRot2[i];
