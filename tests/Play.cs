@@ -57,7 +57,12 @@ public static class Play
         {
             Do("call RightButton.OnPointerClick");
         }
-        Do("call BuyButton.OnPointerClick", "call BuyButton.OnPointerClick", "frames 2");
+        Do("call BuyButton.OnPointerClick");
+        if (SceneManager.GetActiveScene().name == "menu")
+        {
+            Do("call BuyButton.OnPointerClick");
+        }
+        Do("frames 2");
     }
 
     public static T Find<T>(string name) where T : Component
