@@ -23,11 +23,9 @@ namespace UnityEngine
         public bool isPlaying;
 
         /// <summary>
-        /// The last clip given to PlayOneShot, its volume scale and how many one-shots were played.
+        /// The last clip given to PlayOneShot.
         /// </summary>
         public AudioClip lastOneShot;
-        public float lastOneShotVolume;
-        public int oneShotCount;
 
         public void Play() { isPlaying = true; }
 
@@ -38,8 +36,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             lastOneShot = clip;
-            lastOneShotVolume = volumeScale;
-            oneShotCount++;
         }
     }
 }

@@ -115,10 +115,6 @@ namespace UnityEngine
         {
             Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.timeExact + time, frame = Time.frameCount });
         }
-
-        public void CancelInvoke() { Host.invokes.RemoveAll(i => ReferenceEquals(i.owner, this)); }
-
-        public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
     }
 
     public class YieldInstruction
@@ -139,10 +135,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
@@ -159,7 +151,7 @@ namespace UnityEngine
             return true;
         }
 
-        // Whether the coroutine may go on in this phase of the frame (0 fixed step, 1 after Update, 2 end of frame).
+        // Whether the coroutine may go on in this phase of the frame (0 fixed step, 1 after Update).
         internal bool Ready(int phase)
         {
             if (done || owner.destroyed)
@@ -169,10 +161,6 @@ namespace UnityEngine
             if (wait is WaitForFixedUpdate)
             {
                 return phase == 0 && frame < Time.frameCount;
-            }
-            if (wait is WaitForEndOfFrame)
-            {
-                return phase == 2;
             }
             if (phase != 1 || frame >= Time.frameCount)
             {

@@ -108,7 +108,6 @@ namespace UnityEngine
                 }
             }
             Call("LateUpdate");
-            Resume(2);
             keysUp.Clear();
             inFrame = false;
             RunPendingLoads();

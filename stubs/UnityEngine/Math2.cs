@@ -173,8 +173,6 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
 
-        public static void InitState(int seed) { rng = new System.Random(seed); }
-
         /// <summary>
         /// A value in 0..1, both ends included.
         /// </summary>

@@ -6,8 +6,6 @@ namespace UnityEngine.SceneManagement
         internal string sceneName;
 
         public string name { get { return sceneName ?? ""; } }
-        public int buildIndex { get { return Host.SceneIndex(name); } }
-        public bool IsValid() { return buildIndex >= 0; }
     }
 
     public static class SceneManager

@@ -157,7 +157,6 @@ namespace UnityEngine
             position += relativeTo != null ? relativeTo.TransformDirection(v) : v;
         }
 
-        public void Rotate(Vector3 eulers) { lr = lr * Quaternion.Euler(eulers); }
 
         public int childCount { get { return children.Count; } }
         public int GetChildCount() { return children.Count; }
