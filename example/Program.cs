@@ -132,7 +132,7 @@ public static class Program
 
     // TARGET.MEMBER[.MEMBER...] [ARG]: TARGET is an active object (with its components) or the first active
     // component of that type; the last member is a method (ARG converted to its parameter), a field, a
-    // property or a list index, and a value it gives is printed.
+    // property, a list index or a component type of an object, and a value it gives is printed.
     static void Call(string s)
     {
         int dot = s.IndexOf('.'), space = s.IndexOf(' ', Math.Max(dot, 0));
@@ -174,6 +174,12 @@ public static class Program
         if (o is IList && int.TryParse(name, out index) && arg == null)
         {
             value = ((IList)o)[index];
+            return true;
+        }
+        Component named = o is GameObject ? ((GameObject)o).GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == name) : null;
+        if (named != null && arg == null)
+        {
+            value = named;
             return true;
         }
         foreach (MethodInfo m in t.GetMethods(all).Where(m => m.Name == name && !m.IsGenericMethodDefinition).OrderBy(m => m.GetParameters().Length))

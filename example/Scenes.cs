@@ -372,6 +372,9 @@ public static class Scenes
             rope.gameObject.AddComponent<ConfigurableJoint>();
             Obj("ropeEnd", rope).transform.localPosition = new Vector3(0, -1, 0);
         }
+        Rope line = Add<Rope>("Rope", car.transform);
+        line.startPosition = m.ropeUnit;
+        line.endPosition = m.leftRope.Find("ropeEnd");
         m.ropeUnit.localScale = new Vector3(1, 2, 1);
         m.sensitivity = 1;
         m.handSensitivity = 0.3f;
@@ -408,7 +411,7 @@ public static class Scenes
     }
 
     /// <summary>
-    /// Mission marks, lose zone, trees, cargo, the car to evacuate, paths and the smaller UI.
+    /// Mission marks, lose zones, trees, cargo, the cars to evacuate, paths and the smaller UI.
     /// </summary>
     static void World(GameManager gm)
     {
@@ -420,8 +423,11 @@ public static class Scenes
         Set(cp2.AddComponent<Checkpoint>(), "newTarget", finish.transform);
         cp2.SetActive(false);
         finish.AddComponent<FinishMission>();
+        finish.AddComponent<MeshRenderer>();
+        finish.AddComponent<PlayerCloseToTarget>();
         gm.taskController.arrow.target = cp1.transform;
         Thing("LoseZone", null, new Vector3(0, -20, 0), true).AddComponent<LoseTrigger>();
+        Thing("Cliff", null, new Vector3(500, -30, 0), true).AddComponent<GameOver>();
         Thing("Rock", null, new Vector3(30, 0, 30), false);
 
         // Prefabs: active objects under an inactive holder, cloned active.
@@ -450,6 +456,10 @@ public static class Scenes
         uaz.AddComponent<Rigidbody>().isKinematic = true;
         uaz.AddComponent<CarEvacuation>().hookPos = Obj("hook", uaz.transform).transform;
         uaz.AddComponent<LogKostil>().logGameobjects = new[] { Obj("UAZLog1", uaz.transform), Obj("UAZLog2", uaz.transform) };
+        GameObject loggingTruck = Thing("LoggingTruck", null, new Vector3(80, 0, 0), false);
+        loggingTruck.AddComponent<Rigidbody>().isKinematic = true;
+        loggingTruck.AddComponent<CarEvacuation>().hookPos = Obj("hook", loggingTruck.transform).transform;
+        loggingTruck.AddComponent<LoggingTruckFlyKostil>();
 
         KirovetsSpawnLogs kirovets = Obj("Kirovets", null).AddComponent<KirovetsSpawnLogs>();
         kirovets.trailer = Obj("KirovetsTrailer1", kirovets.transform).transform;
@@ -460,6 +470,11 @@ public static class Scenes
         {
             kirovets.loggingTruckLogs[i] = Thing("KirovetsLog" + (i + 1), kirovets.trailer, new Vector3(i, 1, 0), false).transform;
             kirovets.loggingTruckLogs2[i] = Thing("KirovetsLog" + (i + 4), kirovets.trailer2, new Vector3(i, 1, 5), false).transform;
+            foreach (Transform trailerLog in new[] { kirovets.loggingTruckLogs[i], kirovets.loggingTruckLogs2[i] })
+            {
+                trailerLog.gameObject.AddComponent<Rigidbody>();
+                trailerLog.gameObject.AddComponent<LoggingTruckLog>();
+            }
         }
 
         PathRoot path = Obj("Path1", Obj("PathManager", null).AddComponent<PathManager>().transform).AddComponent<PathRoot>();

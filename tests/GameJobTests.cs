@@ -25,6 +25,7 @@ public class GameJobTests
         Play.Do("enter Checkpoint2 Truck1");
         Assert.Equal("Finish", Gm.taskController.arrow.target.name);
         Play.Do("enter Finish Truck1", "frames 25");
+        Assert.False(Play.Find<MeshRenderer>("Finish").enabled);
         int shown = int.Parse(Play.Text("money"));
         Assert.True(shown > 0 && shown < 500, "counting up: " + shown);
         Play.Do("frames 40");
@@ -51,6 +52,7 @@ public class GameJobTests
         Assert.Equal("400", Play.Text("money"));
         Assert.Equal(gold + 400, PlayerData.Gold);
         Assert.Equal("TASK COMPLETE", Play.Text("taskCompletionMenu"));
+        Assert.Equal(0.1f, first.GetComponent<Rigidbody>().sleepThreshold);
 
         Play.Do("call GameManager.Restart", "frames 2");
         Gm.timer.residualTime = 0.1f;
@@ -80,6 +82,9 @@ public class GameJobTests
         }
         Assert.Equal(0f, PlayerData.Durability);
         Play.Do("frames 30");
+        Assert.Equal("YOU LOSE", Play.Text("lose_screen"));
+
+        Play.Do("call GameManager.Restart", "frames 2", "enter Cliff Truck1");
         Assert.Equal("YOU LOSE", Play.Text("lose_screen"));
     }
 
@@ -113,6 +118,7 @@ public class GameJobTests
         Assert.False(joint.connectedBody.isKinematic);
         Play.Do("frames 140");
         Assert.Null(Scenes.Find("UAZLog1").GetComponent<Rigidbody>());
+        Assert.False(Play.Find<Collider>("LoggingTruck").enabled);
         Play.Do("frames 20");
         Assert.Equal(300f, Scenes.Find("UAZLog1").GetComponent<Rigidbody>().mass);
 
@@ -140,6 +146,8 @@ public class GameJobTests
         Assert.True(m.ropeUnit.localScale.y > 2.1f);
         Assert.Equal(m.leftRope.GetChild(0).position, m.leftCrook.position);
         Assert.Equal(m.rightRope.GetChild(0).position, m.rightCrook.position);
+        Play.Do("drag ropeScrollbar 0", "frames 150", "drag ropeScrollbar release");
+        Assert.False(Play.Find<LineRenderer>("Rope").enabled);
     }
 
     [Fact]
