@@ -44,14 +44,12 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The types a component needs on its object (m_Type0..2 as in Unity).
+    /// The type a component needs on its object (m_Type0 as in Unity).
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0;
-        public Type m_Type1;
-        public Type m_Type2;
 
         public RequireComponent(Type requiredComponent)
         {

@@ -53,7 +53,6 @@ namespace UnityEngine
         public RigidbodyInterpolation interpolation;
         public CollisionDetectionMode collisionDetectionMode;
         public float sleepThreshold = 0.005f;
-        public Vector3 centerOfMass;
 
         /// <summary>
         /// freezeRotation is the three rotation constraints together.
@@ -72,15 +71,12 @@ namespace UnityEngine
     public struct SoftJointLimit
     {
         public float limit;
-        public float bounciness;
-        public float contactDistance;
     }
 
     public struct JointDrive
     {
         public float positionSpring;
         public float positionDamper;
-        public float maximumForce;
     }
 
     public class Joint : Component
@@ -106,9 +102,7 @@ namespace UnityEngine
         public SoftJointLimit highAngularXLimit;
         public SoftJointLimit angularYLimit;
         public SoftJointLimit angularZLimit;
-        public JointDrive xDrive;
         public JointDrive yDrive;
-        public JointDrive zDrive;
     }
 
     public class Collider : Component
@@ -126,20 +120,16 @@ namespace UnityEngine
     public class SphereCollider : Collider
     {
         public Vector3 center;
-        public float radius = 0.5f;
     }
 
     public class MeshCollider : Collider
     {
-        public bool convex;
     }
 
     public struct ContactPoint
     {
         public Vector3 point;
         public Vector3 normal;
-        public Collider thisCollider;
-        public Collider otherCollider;
     }
 
     /// <summary>
@@ -168,8 +158,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-
         /// <summary>
         /// Hits the active terrain's plane (flat at its transform's height) within maxDistance;
         /// nothing else has a collider here. A miss leaves hitInfo empty.

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         Dictionary<string, float> floats = new Dictionary<string, float>();
         Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
-        Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
         public Material()
         {
@@ -21,7 +20,6 @@ namespace UnityEngine
             name = source.name;
             floats = new Dictionary<string, float>(source.floats);
             vectors = new Dictionary<string, Vector4>(source.vectors);
-            colors = new Dictionary<string, Color>(source.colors);
         }
 
         public float GetFloat(string name)
@@ -39,18 +37,6 @@ namespace UnityEngine
         }
 
         public void SetVector(string name, Vector4 value) { vectors[name] = value; }
-
-        public Color GetColor(string name)
-        {
-            Color value;
-            return colors.TryGetValue(name, out value) ? value : Color.clear;
-        }
-
-        public void SetColor(string name, Color color) { colors[name] = color; }
-    }
-
-    public class Sprite : Object
-    {
     }
 
     public class Renderer : Component
@@ -102,17 +88,11 @@ namespace UnityEngine
         {
             positions = (Vector3[])newPositions.Clone();
         }
-
-        public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-
-        public Vector3 GetPosition(int index) { return positions[index]; }
     }
 
     public class ParticleSystem : Component
     {
         public bool isPlaying;
-
-        public bool isStopped { get { return !isPlaying; } }
 
         public void Play() { isPlaying = true; }
 

@@ -11,14 +11,12 @@ namespace UnityEngine
     {
         const float Step = 0.02f;
         internal static double timeExact;
-        static double unscaled;
         static float scale = 1f;
 
         public static float deltaTime { get { return Step * scale; } }
         public static float unscaledDeltaTime { get { return Step; } }
         public static float fixedDeltaTime { get { return Step; } set { } }
         public static float time { get { return (float)timeExact; } }
-        public static float realtimeSinceStartup { get { return (float)unscaled; } }
         public static int frameCount { get; private set; }
 
         public static float timeScale
@@ -31,14 +29,12 @@ namespace UnityEngine
         {
             frameCount++;
             timeExact += deltaTime;
-            unscaled += Step;
         }
 
         internal static void Reset()
         {
             frameCount = 0;
             timeExact = 0;
-            unscaled = 0;
             scale = 1f;
         }
     }
@@ -61,14 +57,11 @@ namespace UnityEngine
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
         public static void SetInt(string key, int value) { values[key] = value; }
         public static void SetFloat(string key, float value) { values[key] = value; }
-        public static void SetString(string key, string value) { values[key] = value ?? ""; }
         public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 
         // One line a key: kind (i, f, s), the escaped key and the escaped value, tab-separated.
         public static void Save()

@@ -14,8 +14,6 @@ namespace UnityEngine.UI
             get { return m_Color; }
             set { m_Color = value; }
         }
-
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
     public abstract class MaskableGraphic : Graphic
@@ -36,7 +34,6 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public Sprite sprite;
 
         [SerializeField]
         float m_FillAmount = 1f;
