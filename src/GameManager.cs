@@ -540,6 +540,7 @@ public class GameManager : MonoBehaviour
 
     public void GoToUpgrade()
     {
+        Play();
         PlayerData.instance.goToUpgradeMenuFlag = true;
         PlayerData.instance.goToGarageMenuFlag = false;
         Loading.SetActive(true);
@@ -548,6 +549,7 @@ public class GameManager : MonoBehaviour
 
     public void GoToGarage()
     {
+        Play();
         PlayerData.instance.goToUpgradeMenuFlag = false;
         PlayerData.instance.goToGarageMenuFlag = true;
         Loading.SetActive(true);

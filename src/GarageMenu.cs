@@ -95,9 +95,9 @@ public class GarageMenu : MonoBehaviour
         numberTrailer = PlayerData.currentTrailer;
         
         // Replaces the index just read from PlayerData.currentCar with the first car flagged
-        // current.
+        // current, if any.
         SetInitialCarNumber();
-        SetCurrentCar(numberCar, currentShow);
+        SetCurrentCar(numberCar, WhatShow.car);
         ShowType(currentShow);
         
         // Subscribed here and removed in OnDisable so one completed ad pays once per screen visit
@@ -269,7 +269,8 @@ public class GarageMenu : MonoBehaviour
 
     private void SetInitialCarNumber()
     {
-        // -1 means no car is flagged current; car 0 then becomes current as the fallback.
+        // -1 means no car is flagged current; the saved PlayerData.currentCar then becomes current
+        // as the fallback.
         numberCar = -1;
         for (int i = 0; i < PlayerData.instance.playerCars.Length; i++)
         {
@@ -281,8 +282,8 @@ public class GarageMenu : MonoBehaviour
         }
         if (numberCar == -1)
         {
-            numberCar = 0;
-            PlayerData.instance.playerCars[0].current = true;
+            numberCar = PlayerData.currentCar;
+            PlayerData.instance.playerCars[numberCar].current = true;
         }
     }
 

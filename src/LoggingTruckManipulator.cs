@@ -103,7 +103,7 @@ public class LoggingTruckManipulator : MonoBehaviour {
 
 		while(Mathf.Abs(0f - unit.localEulerAngles.y) > 1f){
 			yield return new WaitForSeconds(0.02f);
-			rotY = Mathf.Lerp(rotTransform.transform.localEulerAngles.y, 0f, Time.deltaTime);
+			rotY = Mathf.Lerp(unit.localEulerAngles.y, 0f, Time.deltaTime);
 			unit.localRotation = Quaternion.Euler(0f, rotY, 0f);
 		}
 

@@ -6,7 +6,7 @@ using UnityEngine;
 public class MissionCheckAnim : MonoBehaviour {
 	public Material mat;
 	void Start () {
-		mat = GetComponent <Material>();
+		mat = GetComponent <Renderer>().material;
 	}
 	
 	void Update () {

@@ -10,10 +10,10 @@ public class PointTerrainer : MonoBehaviour {
 	[ContextMenu ("Put all childes on terrain")]
 	public void PutAllChildesOnTerrain ()
 	{
-		Transform[] childes = GetComponent <Transform>().GetComponentsInChildren <Transform>(); // First item of all childes will be this object itself. So no worries.
+		Transform[] childes = GetComponent <Transform>().GetComponentsInChildren <Transform>(); // First item of all childes will be this object itself, so the loop starts after it.
 		float maxHeight = Terrain.activeTerrain.SampleHeight (transform.position) + 10000;
 		
-		for (int i = 0; i < childes.Length; i++) {
+		for (int i = 1; i < childes.Length; i++) {
 			childes [i] = PutPointOnTerrain (childes [i]);
 		}
 	}
@@ -22,18 +22,19 @@ public class PointTerrainer : MonoBehaviour {
 	public void PutPointOnTerrain ()
 	{
 		RaycastHit hit;
-		Physics.Raycast (transform.position, Vector3.down, out hit, 9000);
-		transform.position = hit.point;
+		if (Physics.Raycast (transform.position, Vector3.down, out hit, 9000))
+			transform.position = hit.point;
 	}
 
 	/// <summary>
-	/// Casts straight down up to 9000 units and moves the transform to the first hit.
+	/// Casts straight down up to 9000 units and moves the transform to the first hit; with no hit it
+	/// stays put.
 	/// </summary>
 	public Transform PutPointOnTerrain (Transform tr)
 	{
 		RaycastHit hit;
-		Physics.Raycast (tr.position, Vector3.down, out hit, 9000);
-		tr.position = hit.point;
+		if (Physics.Raycast (tr.position, Vector3.down, out hit, 9000))
+			tr.position = hit.point;
 		return tr;
 	}
 

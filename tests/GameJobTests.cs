@@ -167,6 +167,9 @@ public class GameJobTests
         Assert.Equal(0f, m.unit1.localEulerAngles.x, 3);
         Assert.Equal(0f, m.unit3.localEulerAngles.x, 3);
         Assert.Equal(326f, m.unit4_bottom.localEulerAngles.x, 3);
+        m.unit2.localEulerAngles = new Vector3(0, 40, 0);
+        Play.Do("call LoggingTruckManipulator.ReleaseSmoothAll", "frames 2");
+        Assert.InRange(m.unit2.localEulerAngles.y, 30f, 39.9f);
     }
 
     [Fact]
@@ -219,7 +222,7 @@ public class GameJobTests
         Play.Start();
         Play.Game();
         TruckConditionMaster tc = TruckConditionMaster.instance;
-        Play.Do("call TruckConditionMaster.Crash 99.9", "frames 1");
+        Play.Do("call TruckConditionMaster.Crash 99.9", "call TruckConditionMaster.Crash 99.9", "frames 1");
         Assert.Equal(0.9f, tc.healthBarImage.fillAmount, 3);
         Assert.True(tc.fuelBarImage.fillAmount < 1f);
         Play.Do("call TruckConditionMaster.Repair");
@@ -281,6 +284,15 @@ public class GameJobTests
         Assert.Equal(new[] { new Vector3(0, 2, 0), new Vector3(100, 2, 0), new Vector3(200, 2, 0) }, path.listPointsV3);
         Play.Do("call Points.PutAllChildesOnTerrain");
         Assert.Equal(new Vector3(100, 0, 20), Scenes.Find("Point3").transform.position);
+        Transform points = Scenes.Find("Points").transform, low = Scenes.Find("Point1").transform, under = Scenes.Find("Point2").transform;
+        points.position = new Vector3(0, 50, 0);
+        low.position = new Vector3(0, 30, 20);
+        under.position = new Vector3(50, -3, 20);
+        Play.Do("call Points.PutAllChildesOnTerrain");
+        Assert.Equal(new[] { new Vector3(0, 50, 0), new Vector3(0, 0, 20), new Vector3(50, -3, 20) }, new[] { points.position, low.position, under.position });
+        points.position = new Vector3(5, -5, 0);
+        Play.Do("call Points.PutPointOnTerrain");
+        Assert.Equal(new Vector3(5, -5, 0), points.position);
         Assert.Equal("MISSION LEVEL 0", Play.Text("Level0Sign"));
 
         Rigidbody rb = Play.Find<Rigidbody>("Truck3");

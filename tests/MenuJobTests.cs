@@ -59,6 +59,8 @@ public class MenuJobTests
         Assert.Equal(7750, PlayerData.Gold);
         Assert.True(PlayerData.instance.playerTrailers[1]);
         Assert.Equal("GO     ", Play.Text("CostText"));
+        Play.Do("call MenuController.OpenUpgrade", "call garageButton.OnPointerClick");
+        Assert.True(On("Trailer2") && PlayerData.currentCar == 2);
     }
 
     [Fact]
@@ -203,10 +205,10 @@ public class MenuJobTests
         GameManager before = GameManager.instance;
         Play.Do("key R", "frames 2");
         Assert.True(before == null && GameManager.instance != null && SceneManager.GetActiveScene().name == "game");
-        Play.Do("call GameManager.GoToUpgrade", "frames 1");
-        Assert.True(SceneManager.GetActiveScene().name == "menu" && On("upgradePanel") && !On("garagePanel"));
-        Play.Do("call startButton.OnPointerClick", "frames 2", "call GameManager.GoToGarage", "frames 2");
-        Assert.True(On("garagePanel") && !On("upgradePanel") && !On("mainPanel"));
+        Play.Do("call GameManager.Pause", "call GameManager.GoToUpgrade", "frames 1");
+        Assert.True(SceneManager.GetActiveScene().name == "menu" && On("upgradePanel") && !On("garagePanel") && Time.timeScale == 1);
+        Play.Do("call startButton.OnPointerClick", "frames 2", "call GameManager.Pause", "call GameManager.GoToGarage", "frames 2");
+        Assert.True(On("garagePanel") && !On("upgradePanel") && !On("mainPanel") && Time.timeScale == 1);
         Play.Do("call BuyButton.OnPointerClick", "frames 2", "call GameManager.Menu", "frames 1");
         Assert.True(SceneManager.GetActiveScene().name == "menu" && On("mainPanel") && !On("garagePanel"));
     }

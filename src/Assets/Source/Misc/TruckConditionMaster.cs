@@ -97,7 +97,8 @@ namespace Assets.Source.Misc
         public void Crash(float damage)
         {
 
-            // Damage is ignored while _crashTimeout is still positive; Update counts it down.
+            // Damage is ignored for 1 s after a crash, while _crashTimeout is still positive; Update
+            // counts it down.
             if (_crashTimeout > 0f)
             {
                 return;
@@ -108,6 +109,7 @@ namespace Assets.Source.Misc
             }
 
             healthCurrent -= damage;
+            _crashTimeout = 1f;
         }
 
         /// <summary>
