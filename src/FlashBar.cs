@@ -45,7 +45,7 @@ public class FlashBar : MonoBehaviour
             else
             {
                 timer = timer - Time.deltaTime;
-                thisIm.color = Color.Lerp(colorFlash, startColor, timer / 0.6f);
+                thisIm.color = Color.Lerp(startColor, colorFlash, timer / 0.6f);
 
                 if (timer <= 0f)
                 {

@@ -26,6 +26,10 @@ public class KostilBody : MonoBehaviour
         // assigned when StartKostil runs.
         Invoke("StartKostil", 1f);
     }
+    private void OnDisable()
+    {
+        StopAllCoroutines();
+    }
     private void StartKostil()
     {
         // Anything that is neither the player's root nor a trailer is frozen in place and has its

@@ -26,6 +26,7 @@ public class LoggingTruckFlyKostil : MonoBehaviour
 
             tow.CarDecoupled += () =>
             {
+                StopAllCoroutines();
                 truckCollider.enabled = true;
             };
         }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class SliderKostil : MonoBehaviour {
 
-    void Start () {
+    void OnEnable () {
         var fillArea = transform.FindChild("Fill Area");
         Slider slider = GetComponent<Slider>(); 
         slider.onValueChanged.AddListener((float val) => {
@@ -22,7 +22,7 @@ public class SliderKostil : MonoBehaviour {
     void OnDisable()
     {
         Slider slider = GetComponent<Slider>();
-        // Removes every runtime listener on this slider, not only the one added in Start.
+        // Removes every runtime listener on this slider, not only the one added in OnEnable.
         slider.onValueChanged.RemoveAllListeners();
     }
 }

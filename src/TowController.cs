@@ -78,6 +78,7 @@ public class TowController : MonoBehaviour
     public void ClickedAttach()
     {
         canAttach = true;
+        CancelInvoke("CantBeAttached");
         Invoke("CantBeAttached", 1f);
     }
 

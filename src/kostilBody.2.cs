@@ -17,6 +17,10 @@ public class kostilBody : MonoBehaviour {
 		StartCoroutine (updte ());
 	}
 
+	void OnDisable () {
+		StopAllCoroutines ();
+	}
+
 	/// <summary>
 	/// Damps sudden velocity jumps. Each pass measures the change over one physics step and repeats
 	/// every second step; the coroutine stops when disabled and OnEnable restarts it.

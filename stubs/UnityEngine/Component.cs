@@ -115,6 +115,8 @@ namespace UnityEngine
         {
             Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.timeExact + time, frame = Time.frameCount });
         }
+
+        public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
     }
 
     public class YieldInstruction
