@@ -10,18 +10,18 @@ public class FlashBar : MonoBehaviour
 
     public bool needFlash;
     public Color colorFlash;
-    private Image thisIm;
+    private Image image;
     private float timer;
     private bool up;
     private Color startColor;
-    private bool colorOne;
+    private bool flashed;
 
     // Use this for initialization
     void Start()
     {
-        thisIm = GetComponent<Image>();
+        image = GetComponent<Image>();
         timer = 0f;
-        startColor = thisIm.color;
+        startColor = image.color;
     }
 
     // Update is called once per frame
@@ -29,13 +29,13 @@ public class FlashBar : MonoBehaviour
     {
         if (needFlash == true)
         {
-            // colorOne records that flashing ran, so startColor is restored only once after it
+            // flashed records that flashing ran, so startColor is restored only once after it
             // stops.
-            colorOne = true;
+            flashed = true;
             if (up)
             {
                 timer = timer + Time.deltaTime;
-                thisIm.color = Color.Lerp(startColor, colorFlash, timer / 0.6f);
+                image.color = Color.Lerp(startColor, colorFlash, timer / 0.6f);
 
                 if (timer >= 0.6f)
                 {
@@ -45,7 +45,7 @@ public class FlashBar : MonoBehaviour
             else
             {
                 timer = timer - Time.deltaTime;
-                thisIm.color = Color.Lerp(startColor, colorFlash, timer / 0.6f);
+                image.color = Color.Lerp(startColor, colorFlash, timer / 0.6f);
 
                 if (timer <= 0f)
                 {
@@ -55,10 +55,10 @@ public class FlashBar : MonoBehaviour
         }
         else
         {
-            if (colorOne == true)
+            if (flashed == true)
             {
-                thisIm.color = startColor;
-                colorOne = false;
+                image.color = startColor;
+                flashed = false;
             }
         }
     }

@@ -271,10 +271,10 @@ public class GameManager : MonoBehaviour
             // The bot's camera config is removed so that the camera stays with the player.
             Destroy(outCar.view.GetComponent<RCCCarCameraConfig>());
             outCar.view.GetComponent<TagMaster>().SetTag("Bot");
-            CargoDamage[] dams = (outCar.view.GetComponentsInChildren<CargoDamage>(true));
-            for (int i = 0; i < dams.Length; i++)
+            CargoDamage[] cargoDamages = (outCar.view.GetComponentsInChildren<CargoDamage>(true));
+            for (int i = 0; i < cargoDamages.Length; i++)
             {
-                dams[i].isPlayer = false;
+                cargoDamages[i].isPlayer = false;
             }
             RCCWheelCollider[] wheels = outCar.view.GetComponentsInChildren<RCCWheelCollider>(true);
             for (int i = 0; i < wheels.Length; i++)
@@ -427,11 +427,11 @@ public class GameManager : MonoBehaviour
         Transform parentForBunchOfCanvases = lose_screen.GetComponentInParent<Transform>();
         Transform[] otherCanvases = parentForBunchOfCanvases.gameObject.GetComponentsInChildren<Transform>();
 
-        foreach(Transform canvase in otherCanvases)
+        foreach(Transform canvas in otherCanvases)
         {
-            if((canvase.gameObject.name != "EventSystem") && (canvase.gameObject.name != "RCCCanvas"))
+            if((canvas.gameObject.name != "EventSystem") && (canvas.gameObject.name != "RCCCanvas"))
             {
-                canvase.gameObject.SetActive(false);
+                canvas.gameObject.SetActive(false);
             }
         }
     }

@@ -193,13 +193,13 @@ public class GarageMenu : MonoBehaviour
             LeftButton.interactable = !(numberCar <= 0);
             RightButton.interactable = !(numberCar >= (countCar - 1));
             SetCurrentCar(numberCar,currentShow);
-            foreach (var car in TrailerList)
-            {
-                car.SetActive(false);
-            }
-            foreach (var trail in CarList)
+            foreach (var trail in TrailerList)
             {
                 trail.SetActive(false);
+            }
+            foreach (var car in CarList)
+            {
+                car.SetActive(false);
             }
             CarList[numberCar].SetActive(true);
             
@@ -287,7 +287,7 @@ public class GarageMenu : MonoBehaviour
         }
     }
 
-    private void SetCurrentCar(int carNumber, WhatShow currentShow)
+    private void SetCurrentCar(int number, WhatShow currentShow)
     {
         if (currentShow == WhatShow.car)
         {
@@ -295,7 +295,7 @@ public class GarageMenu : MonoBehaviour
             {
                 // An unbought car is never made current: browsing onto one clears every current
                 // flag while PlayerData.currentCar keeps the last owned car.
-                if (i == carNumber && PlayerData.instance.playerCars[i].bought)
+                if (i == number && PlayerData.instance.playerCars[i].bought)
                 {
                     playerCurrentCar = PlayerData.instance.playerCars[i];
                     lastBoughtCar = i;
@@ -310,9 +310,9 @@ public class GarageMenu : MonoBehaviour
         }
         else if (currentShow == WhatShow.trailer)
         {
-            playerCurrentTrailer = carNumber;
+            playerCurrentTrailer = number;
             // Browsing onto an unowned trailer leaves the saved current trailer unchanged.
-            if (PlayerData.instance.playerTrailers[carNumber])
+            if (PlayerData.instance.playerTrailers[number])
                 PlayerData.currentTrailer = playerCurrentTrailer;
         }
     }
@@ -347,7 +347,7 @@ public class GarageMenu : MonoBehaviour
         }
         else if (currentShow == WhatShow.trailer)
         {
-            int _tp = PlayerData.instance.playerTrailersCost[numberTrailer];
+            int trailerPrice = PlayerData.instance.playerTrailersCost[numberTrailer];
             if (PlayerData.instance.playerTrailers[numberTrailer])
             {
                 if (menu)
@@ -358,9 +358,9 @@ public class GarageMenu : MonoBehaviour
                     menu.StartGame();
                 }
             }
-            else if (PlayerData.Gold >= _tp)
+            else if (PlayerData.Gold >= trailerPrice)
             {
-                PlayerData.Gold -= _tp;
+                PlayerData.Gold -= trailerPrice;
                 PlayerData.instance.playerTrailers[numberTrailer] = true;
                 PlayerData.instance.SaveData();
                 ShowSelectCar();

@@ -16,10 +16,10 @@ public class KirovetsSpawnLogs : MonoBehaviour
     private Quaternion initialTrailerRotation;
     private Quaternion initialTrailerRotation2;
 
-    private Vector3[] initilaLogsPos;
+    private Vector3[] initialLogsPos;
     private Quaternion[] initialLogsRot;
 
-    private Vector3[] initilaLogsPos2;
+    private Vector3[] initialLogsPos2;
     private Quaternion[] initialLogsRot2;
 
     // Use this for initialization
@@ -32,10 +32,10 @@ public class KirovetsSpawnLogs : MonoBehaviour
         {
             return;
         }
-        CashInitialValues();
+        CacheInitialValues();
     }
 
-    private void CashInitialValues()
+    private void CacheInitialValues()
     {
         initialTrailerPosition = trailer.localPosition;
         initialTrailerRotation = trailer.localRotation;
@@ -44,21 +44,21 @@ public class KirovetsSpawnLogs : MonoBehaviour
         initialTrailerRotation2 = trailer2.localRotation;
 
         // Arrays are sized to each log list, so an index matches the log in the same slot.
-        initilaLogsPos = new Vector3[loggingTruckLogs.Length];
+        initialLogsPos = new Vector3[loggingTruckLogs.Length];
         initialLogsRot = new Quaternion[loggingTruckLogs.Length];
 
         for (int i = 0; i < loggingTruckLogs.Length; i++)
         {
-            initilaLogsPos[i] = loggingTruckLogs[i].localPosition;
+            initialLogsPos[i] = loggingTruckLogs[i].localPosition;
             initialLogsRot[i] = loggingTruckLogs[i].localRotation;
         }
 
-        initilaLogsPos2 = new Vector3[loggingTruckLogs2.Length];
+        initialLogsPos2 = new Vector3[loggingTruckLogs2.Length];
         initialLogsRot2 = new Quaternion[loggingTruckLogs2.Length];
 
         for (int i = 0; i < loggingTruckLogs2.Length; i++)
         {
-            initilaLogsPos2[i] = loggingTruckLogs2[i].localPosition;
+            initialLogsPos2[i] = loggingTruckLogs2[i].localPosition;
             initialLogsRot2[i] = loggingTruckLogs2[i].localRotation;
         }
     }
@@ -101,13 +101,13 @@ public class KirovetsSpawnLogs : MonoBehaviour
     {
         for (int i = 0; i < loggingTruckLogs.Length; i++)
         {
-            loggingTruckLogs[i].localPosition = initilaLogsPos[i];
+            loggingTruckLogs[i].localPosition = initialLogsPos[i];
             loggingTruckLogs[i].localRotation = initialLogsRot[i];
         }
 
         for (int i = 0; i < loggingTruckLogs2.Length; i++)
         {
-            loggingTruckLogs2[i].localPosition = initilaLogsPos2[i];
+            loggingTruckLogs2[i].localPosition = initialLogsPos2[i];
             loggingTruckLogs2[i].localRotation = initialLogsRot2[i];
         }
     }

@@ -130,8 +130,8 @@ public class KostilBody : MonoBehaviour
             // destroyed while a joint depends on it.
             if (this.transform.gameObject.GetComponentInChildren<ConfigurableJoint>())
             {
-                ConfigurableJoint[] joint = this.transform.gameObject.GetComponentsInChildren<ConfigurableJoint>();
-                foreach (ConfigurableJoint item in joint)
+                ConfigurableJoint[] joints = this.transform.gameObject.GetComponentsInChildren<ConfigurableJoint>();
+                foreach (ConfigurableJoint item in joints)
                 {
                     DestroyImmediate(item);
                 }
@@ -143,8 +143,8 @@ public class KostilBody : MonoBehaviour
 
             if (this.transform.gameObject.GetComponentInChildren<Rigidbody>())
             {
-                Rigidbody[] joint = this.transform.gameObject.GetComponentsInChildren<Rigidbody>();
-                foreach (Rigidbody item in joint)
+                Rigidbody[] rigidbodies = this.transform.gameObject.GetComponentsInChildren<Rigidbody>();
+                foreach (Rigidbody item in rigidbodies)
                 {
                     DestroyImmediate(item);
                 }
@@ -156,11 +156,11 @@ public class KostilBody : MonoBehaviour
         }
         else
         {
-            StartCoroutine(updte());
+            StartCoroutine(DampVelocity());
         }
 
     }
-    IEnumerator updte()
+    IEnumerator DampVelocity()
     {
 
         // Runs until SelfRigidbody becomes null, once for each pair of fixed steps.
@@ -169,14 +169,14 @@ public class KostilBody : MonoBehaviour
             //for our car cheack changes
             curentVelosVector3 = SelfRigidbody.velocity;
             yield return new WaitForFixedUpdate();
-            float distansDelta = Vector3.Distance(oldVelosVector3, curentVelosVector3);
+            float distanceDelta = Vector3.Distance(oldVelosVector3, curentVelosVector3);
 
             // With a RangeLimitChange of 0.5 and a downChange of 0.9, a velocity jump between 0.5
             // and 1 resets velocity to 0.9 of the old value, and a larger jump resets it to 0.81
             // of the old value.
-            if (distansDelta > RangeLimitChange)
+            if (distanceDelta > RangeLimitChange)
             {
-                if (distansDelta < RangeLimitChange * 2)
+                if (distanceDelta < RangeLimitChange * 2)
                 {
                     SelfRigidbody.velocity = new Vector3(oldVelosVector3.x * downChange, oldVelosVector3.y * downChange, oldVelosVector3.z * downChange);
                 }
@@ -208,9 +208,9 @@ public class KostilBody : MonoBehaviour
                         // velocity and is clamped to plus or minus 1.
                         if (Mathf.Abs(Mathf.Abs(currentVel.x) - Mathf.Abs(SelfRigidbody.velocity.x)) > 0.01f)
                         {
-                            float y = Mathf.Lerp(currentVel.x, SelfRigidbody.velocity.x, 0.005f);
-                            y = Mathf.Clamp(y, -1, 1);
-                            SelfRigidbody.velocity = new Vector3(y, SelfRigidbody.velocity.y, SelfRigidbody.velocity.z);
+                            float x = Mathf.Lerp(currentVel.x, SelfRigidbody.velocity.x, 0.005f);
+                            x = Mathf.Clamp(x, -1, 1);
+                            SelfRigidbody.velocity = new Vector3(x, SelfRigidbody.velocity.y, SelfRigidbody.velocity.z);
                         }
                     }
                     if (isBot)
@@ -226,9 +226,9 @@ public class KostilBody : MonoBehaviour
                     {
                         if (Mathf.Abs(Mathf.Abs(currentVel.z) - Mathf.Abs(SelfRigidbody.velocity.z)) > 0.01f)
                         {
-                            float y = Mathf.Lerp(currentVel.z, SelfRigidbody.velocity.z, 0.005f);
-                            y = Mathf.Clamp(y, -1, 1);
-                            SelfRigidbody.velocity = new Vector3(SelfRigidbody.velocity.x, SelfRigidbody.velocity.y, y);
+                            float z = Mathf.Lerp(currentVel.z, SelfRigidbody.velocity.z, 0.005f);
+                            z = Mathf.Clamp(z, -1, 1);
+                            SelfRigidbody.velocity = new Vector3(SelfRigidbody.velocity.x, SelfRigidbody.velocity.y, z);
                         }
                     }
                     currentVel = SelfRigidbody.velocity;

@@ -26,7 +26,7 @@ public class Manipulator : MonoBehaviour
     private float unit3rotY;
     private float unit3rotX;
     private float craneDefaultVal;
-    private float handDefalutVal;
+    private float handDefaultVal;
     private float unit2def;
     private float unit4tdef;
     private float unit4bdef;
@@ -89,7 +89,7 @@ public class Manipulator : MonoBehaviour
         rightRopeConfigurableJoint = rightRope.GetComponent<Joint>();
 
         craneDefaultVal = craneUnit.localEulerAngles.x;
-        handDefalutVal = handUnit.transform.localPosition.z;
+        handDefaultVal = handUnit.transform.localPosition.z;
         
 
         // Needs GameManager.instance and the player transform to be set before this Start runs.

@@ -17,7 +17,7 @@ public class MonoPull : MonoBehaviour
     public static MonoPull Instance;
 
     Dictionary<string, List<PullNode>> hash;
-    Dictionary<string, GameObject> aux;
+    Dictionary<string, GameObject> templates;
 
     public void Init()
     {
@@ -25,7 +25,7 @@ public class MonoPull : MonoBehaviour
 
         hash = new Dictionary<string, List<PullNode>>();
 
-        aux = new Dictionary<string, GameObject>();
+        templates = new Dictionary<string, GameObject>();
 
         for (int i = 0; i < transform.childCount; i++)
         {
@@ -34,7 +34,7 @@ public class MonoPull : MonoBehaviour
             hash.Add(parent.name, new List<PullNode>());
             // Every child must have at least one grandchild, and child names must be unique, or
             // Add throws.
-            aux.Add(parent.name, parent.GetChild(0).gameObject);
+            templates.Add(parent.name, parent.GetChild(0).gameObject);
 
             for (int j = 1; j < parent.childCount; j++)
             {
@@ -80,8 +80,8 @@ public class MonoPull : MonoBehaviour
     PullNode Extend(string key)
     {
         // Clones are parented beside the template, so they stay under the same child.
-        GameObject obj = Instantiate(aux[key]);
-        obj.transform.SetParent(aux[key].transform.parent);
+        GameObject obj = Instantiate(templates[key]);
+        obj.transform.SetParent(templates[key].transform.parent);
 
         var node = new PullNode { obj = obj };
 

@@ -37,11 +37,11 @@ public class ObjectBreaker : MonoBehaviour {
 
 			GameManager.instance.treeBreak.Play();
 
-			StartCoroutine (Destroy(rb, other.gameObject.GetComponent<Collider>()));
+			StartCoroutine (DestroyDelayed(rb, other.gameObject.GetComponent<Collider>()));
 		}
 	}
 
-	IEnumerator Destroy(Rigidbody rb, Collider col)
+	IEnumerator DestroyDelayed(Rigidbody rb, Collider col)
 	{
 		// After 5 seconds the tree stops simulating and loses its collider.
 		yield return new WaitForSeconds (5);

@@ -14,8 +14,8 @@ public class URLButton : MonoBehaviour
      
      void SetCompanyName()
      {
-         var c = bundle.Substring(0, bundle.IndexOf('.', bundle.IndexOf('.') + 1)); 
-         switch (c)
+         var prefix = bundle.Substring(0, bundle.IndexOf('.', bundle.IndexOf('.') + 1)); 
+         switch (prefix)
          {
              case("com.evrotro"):
                  companyName = "Example+Studio+One";

@@ -86,24 +86,24 @@ public class UpgradeController : MonoBehaviour
         steerText.text = PlayerData.SteerUpgrade[plCar.steerUpgrade].ToString();
 
 
-        //We out Update Value 
+        // Upgrade prices
         engineUpgradeCost.text = PlayerData.EngineUpgrade[plCar.engineUpgrade].ToString();
         breaksUpgradeCost.text = PlayerData.BreaksUpgrade[plCar.brakeUpgrade].ToString();
         steerUpgradeCost.text = PlayerData.SteerUpgrade[plCar.steerUpgrade].ToString();
 
         PlayerCar pCar = PlayerData.instance.playerCars[GarageMenu.Instance.numberCar];
 
-        //We Out Current Values
+        // Current values
         engineCurrenValue.text = (GarageMenu.Instance.SpeedList[GarageMenu.Instance.numberCar] + pCar.engineUpgrade * GarageMenu.Instance.KList[GarageMenu.Instance.numberCar] * 2f).ToString();
         breaksCurrentValue.text = ((pCar.brakeUpgrade + 1) * GarageMenu.Instance.KList[GarageMenu.Instance.numberCar]).ToString();
         steerCurrentValue.text = ((pCar.steerUpgrade + 1) * GarageMenu.Instance.KList[GarageMenu.Instance.numberCar]).ToString();
 
-        //We OUT +. " Values Out
+        // Gain per upgrade
         engineBuffText.text = "+ " + (GarageMenu.Instance.KList[GarageMenu.Instance.numberCar] * 2f);
         breaksBufftext.text = "+ " + GarageMenu.Instance.KList[GarageMenu.Instance.numberCar];
         steerBufftext.text = "+ " + GarageMenu.Instance.KList[GarageMenu.Instance.numberCar];
 
-        //we Out Curent Levels
+        // Current levels
         engineLevelText.text = "LEVEL " + plCar.engineUpgrade;
         breaksLevelText.text = "LEVEL " + plCar.brakeUpgrade;
         steerLevelText.text = "LEVEL " + plCar.steerUpgrade;

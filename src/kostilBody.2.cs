@@ -14,7 +14,7 @@ public class kostilBody : MonoBehaviour {
 	public float downChange = 0.9f;
 
 	void OnEnable () {
-		StartCoroutine (updte ());
+		StartCoroutine (DampVelocity ());
 	}
 
 	void OnDisable () {
@@ -25,15 +25,15 @@ public class kostilBody : MonoBehaviour {
 	/// Damps sudden velocity jumps. Each pass measures the change over one physics step and repeats
 	/// every second step; the coroutine stops when disabled and OnEnable restarts it.
 	/// </summary>
-	IEnumerator updte() {
+	IEnumerator DampVelocity() {
 		while (true) {
 			curentVelosVector3 = SelfRigidbody.velocity;
 			yield return new WaitForFixedUpdate ();
-			var distansDelta = Vector3.Distance (oldVelosVector3, curentVelosVector3);
+			var distanceDelta = Vector3.Distance (oldVelosVector3, curentVelosVector3);
 			// A change above 0.5 but under 1.0 resets velocity to the earlier value times 0.9;
 			// larger changes use 0.81. Example: old (10,0,0) and new (10.7,0,0) give (9,0,0).
-			if (distansDelta > RangeLimitChange) {
-                    if (distansDelta < RangeLimitChange * 2)
+			if (distanceDelta > RangeLimitChange) {
+                    if (distanceDelta < RangeLimitChange * 2)
                     {
                         SelfRigidbody.velocity = new Vector3(oldVelosVector3.x * downChange, oldVelosVector3.y * downChange, oldVelosVector3.z * downChange);
                     }
