@@ -42,14 +42,14 @@ public class LoggingTruckManipulator : MonoBehaviour {
 
     void Start()
     {
-        CheckDefaults();
+        CacheDefaults();
     }
 
 	/// <summary>
 	/// Caches unit3's world X and Z, which Update pins every frame, and the rest angles the
 	/// scrollbar limits are measured from; unit1's limit sits 30 degrees past its angle.
 	/// </summary>
-	void CheckDefaults(){
+	void CacheDefaults(){
 		unit3rotZ = unit3.eulerAngles.z;
 		unit3rotX = unit3.eulerAngles.x;
 
@@ -66,23 +66,23 @@ public class LoggingTruckManipulator : MonoBehaviour {
 	/// </summary>
 	public void ReleaseAll(){
 		rotTransform.localRotation = Quaternion.identity;
-        unit1.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
-        unit2.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
-        unit3.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
+        unit1.localEulerAngles = Vector3.zero;
+        unit2.localEulerAngles = Vector3.zero;
+        unit3.localEulerAngles = Vector3.zero;
         unit4_top.localEulerAngles = new Vector3(30f, 0.0f, 0.0f);
         unit4_bottom.localEulerAngles = new Vector3(-34f, 0.0f, 0.0f);
-        CheckDefaults();
+        CacheDefaults();
     }
 
     public void ReleaseUp()
     {
         rotTransform.localRotation = Quaternion.identity;
-        unit1.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
-        unit2.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
+        unit1.localEulerAngles = Vector3.zero;
+        unit2.localEulerAngles = Vector3.zero;
         unit3.localEulerAngles = new Vector3(20.9f, 0.0f, 0.0f);
         unit4_top.localEulerAngles = new Vector3(30f, 0.0f, 0.0f);
         unit4_bottom.localEulerAngles = new Vector3(-4f, 0.0f, 0.0f);
-        CheckDefaults();
+        CacheDefaults();
     }
 
 
@@ -101,7 +101,7 @@ public class LoggingTruckManipulator : MonoBehaviour {
 
 		float rotY = 0f;
 
-		while(Mathf.Abs(0f - unit.localEulerAngles.y) > 1f){
+		while(Mathf.Abs(unit.localEulerAngles.y) > 1f){
 			yield return new WaitForSeconds(0.02f);
 			rotY = Mathf.Lerp(unit.localEulerAngles.y, 0f, Time.deltaTime);
 			unit.localRotation = Quaternion.Euler(0f, rotY, 0f);
@@ -192,7 +192,7 @@ public class LoggingTruckManipulator : MonoBehaviour {
 		if(unit4Scroll.pressed){
             // Both jaws share one scrollbar; the bottom uses the inverted value, so they move in
             // opposite directions.
-            RotateTransform(unit4tdef - 30f, unit4tdef, unit4_top, unit4Scroll); ;
+            RotateTransform(unit4tdef - 30f, unit4tdef, unit4_top, unit4Scroll);
             RotateTransform(unit4bdef, unit4bdef + 30f, unit4_bottom, unit4Scroll, true);
 		}
 
@@ -215,32 +215,32 @@ public class LoggingTruckManipulator : MonoBehaviour {
 	/// </summary>
 	void RotateTransform(float minRot, float maxRot, Transform unit, LoggingTruckManipulatorScrollbar scrollbar, bool invert = false){
 
-		float v = 0f;
-		float r = scrollbar.value;
+		float result = 0f;
+		float scrollbarValue = scrollbar.value;
 		if(invert == true){
-			r = 1f - r;
+			scrollbarValue = 1f - scrollbarValue;
 		}
 
-		if(r < 0.5f){
+		if(scrollbarValue < 0.5f){
 			if(unit.transform.localEulerAngles.x > 360f + minRot){
-				v = Mathf.Lerp(unit.transform.localEulerAngles.x, 360f + minRot, Time.deltaTime * sensitivity);
+				result = Mathf.Lerp(unit.transform.localEulerAngles.x, 360f + minRot, Time.deltaTime * sensitivity);
 			}else{
-				v = Mathf.Lerp(unit.transform.localEulerAngles.x, minRot, Time.deltaTime * sensitivity);
+				result = Mathf.Lerp(unit.transform.localEulerAngles.x, minRot, Time.deltaTime * sensitivity);
 			}
 		}else{
-			if(r > 0.5f){
+			if(scrollbarValue > 0.5f){
 				if(unit.transform.localEulerAngles.x > 360f + minRot){
-					v = Mathf.Lerp(unit.transform.localEulerAngles.x, 360f + maxRot, Time.deltaTime * sensitivity);
+					result = Mathf.Lerp(unit.transform.localEulerAngles.x, 360f + maxRot, Time.deltaTime * sensitivity);
 				}else{
-					v = Mathf.Lerp(unit.transform.localEulerAngles.x, maxRot, Time.deltaTime * sensitivity);
+					result = Mathf.Lerp(unit.transform.localEulerAngles.x, maxRot, Time.deltaTime * sensitivity);
 				}
 			}
 		}
 
-		// v only becomes nonzero when the slider is off center, so only real motion marks the
+		// result only becomes nonzero when the slider is off center, so only real motion marks the
 		// sound.
-		if(v != 0){
-			unit.localRotation = Quaternion.Euler(v, unit.localEulerAngles.y, unit.localEulerAngles.z);
+		if(result != 0){
+			unit.localRotation = Quaternion.Euler(result, unit.localEulerAngles.y, unit.localEulerAngles.z);
 			playSound = true;
 		}
 

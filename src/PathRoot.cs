@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class PathRoot : MonoBehaviour
 {
-    [Header("Denug")]
+    [Header("Debug")]
     public bool drawGizmos;
     public bool fixPositionOnTerrain;
     public Terrain terrain;
@@ -18,7 +18,7 @@ public class PathRoot : MonoBehaviour
     public List<Vector3> listPointsV3 = new List<Vector3>();
 
     public float offsetTerrain = 2;
-    Vector3 offsetText = new Vector3(0, 1,0);
+    Vector3 offsetText = Vector3.up;
 
     /// <summary>
     /// Takes every Transform in the subtree except the root, including nested descendants, in

@@ -305,7 +305,7 @@ public class PlayerData : MonoBehaviour
                 gameData.dayTimer = DayNight.instance.colorTimer;
             }
 
-            PlayerCar car = GetCurrentCar();
+            GetCurrentCar();
 
             if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "game")
             {
@@ -365,7 +365,7 @@ public class PlayerData : MonoBehaviour
                     DayNight.instance.colorTimer = gameData.dayTimer;
                 }
 
-                PlayerCar car = GetCurrentCar();
+                GetCurrentCar();
 			}
 		} else
 		{

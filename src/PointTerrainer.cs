@@ -10,11 +10,11 @@ public class PointTerrainer : MonoBehaviour {
 	[ContextMenu ("Put all childes on terrain")]
 	public void PutAllChildesOnTerrain ()
 	{
-		Transform[] childes = GetComponent <Transform>().GetComponentsInChildren <Transform>(); // First item of all childes will be this object itself, so the loop starts after it.
+		Transform[] children = transform.GetComponentsInChildren <Transform>(); // First item of all children will be this object itself, so the loop starts after it.
 		float maxHeight = Terrain.activeTerrain.SampleHeight (transform.position) + 10000;
 		
-		for (int i = 1; i < childes.Length; i++) {
-			childes [i] = PutPointOnTerrain (childes [i]);
+		for (int i = 1; i < children.Length; i++) {
+			children [i] = PutPointOnTerrain (children [i]);
 		}
 	}
 		

@@ -43,7 +43,7 @@ public class Popup : MonoBehaviour {
         else
         {
             timer = 1.0f;
-            GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+            GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
         }
 	}
 

@@ -46,7 +46,7 @@ public class TowController : MonoBehaviour
     
     float damageTimer;
 
-    float cullDownTimer;
+    float coolDownTimer;
 
     Text attachCarText;
     const string ATTACH = "ATTACH";
@@ -60,7 +60,7 @@ public class TowController : MonoBehaviour
         // Both timers start at their thresholds, so the first hit and the first attach are
         // accepted once a frame of time has passed.
         damageTimer = 5;
-        cullDownTimer = 3;
+        coolDownTimer = 3;
         attachCarText = attachCar.GetComponentInChildren<Text>();
         towButton = towObject.GetComponent<RCCUIDashboardButton>();
         
@@ -91,7 +91,7 @@ public class TowController : MonoBehaviour
     void Update()
     {
         damageTimer += Time.deltaTime;
-        cullDownTimer += Time.deltaTime;
+        coolDownTimer += Time.deltaTime;
 
         // Any of these means the coupling no longer holds: tow mode is off, the joint has lost its
         // body, or the controller reports uncoupled while a joint still exists.
@@ -107,7 +107,7 @@ public class TowController : MonoBehaviour
             
 
             // Restarts the three-second wait before another attach is allowed.
-            cullDownTimer = 0;
+            coolDownTimer = 0;
             rcc.towCoupled = false;
         }
         else
@@ -124,7 +124,7 @@ public class TowController : MonoBehaviour
                         attachCarText.text = ATTACH;
                         // Needs a click within the last second and more than three seconds since
                         // the last decouple.
-                        if (cullDownTimer > 3 && canAttach) // присоединяем машину
+                        if (coolDownTimer > 3 && canAttach) // присоединяем машину
                         {
                             canAttach = false;
                             rcc.towCoupled = true;
@@ -166,21 +166,21 @@ public class TowController : MonoBehaviour
     /// </summary>
     void SetUpJoint(ConfigurableJoint joint)
     {
-        Rigidbody attachedOb = towTipLeft.carToEvacuate.GetComponent<Rigidbody>();
+        Rigidbody attachedBody = towTipLeft.carToEvacuate.GetComponent<Rigidbody>();
         joint.xMotion = ConfigurableJointMotion.Locked;
         joint.yMotion = ConfigurableJointMotion.Locked;
         joint.zMotion = ConfigurableJointMotion.Locked;
         joint.angularXMotion = ConfigurableJointMotion.Free;
         joint.angularYMotion = ConfigurableJointMotion.Free;
         joint.angularZMotion = ConfigurableJointMotion.Free;
-        joint.axis = new Vector3(1, 0, 0);
+        joint.axis = Vector3.right;
         joint.autoConfigureConnectedAnchor = false;
         joint.connectedAnchor = standartOffset;
         joint.secondaryAxis = Vector3.up;
 
         // Name checks are case-sensitive substring matches and the first match wins, so branch
         // order matters for a name that holds more than one key.
-        if (attachedOb.name.Contains("FuelTruckKamaz"))
+        if (attachedBody.name.Contains("FuelTruckKamaz"))
         {
             joint.connectedAnchor = KAMAZOFFSET;
             // Vertical travel becomes limited and sprung (spring 50, damper 5) so the load can
@@ -202,7 +202,7 @@ public class TowController : MonoBehaviour
             joint.angularYLimit = new SoftJointLimit { limit = 30 };
             joint.enablePreprocessing = false;
         }
-        else if (attachedOb.name.Contains("LoggingTruck"))
+        else if (attachedBody.name.Contains("LoggingTruck"))
         {
             // This vehicle also moves the joint's own anchor on carHand down by 1.99.
             joint.connectedAnchor = new Vector3(0, 0, 8.96f);
@@ -224,7 +224,7 @@ public class TowController : MonoBehaviour
             joint.enablePreprocessing = false;
         }
 
-        else if (attachedOb.name.Contains("HarvesterTo"))
+        else if (attachedBody.name.Contains("HarvesterTo"))
         {
             joint.connectedAnchor = new Vector3(0, 2.34f, 8.2f);
 
@@ -243,7 +243,7 @@ public class TowController : MonoBehaviour
             joint.enablePreprocessing = false;
         }
 
-        else if (attachedOb.name.Contains("UAZ"))
+        else if (attachedBody.name.Contains("UAZ"))
         {
             joint.connectedAnchor = new Vector3(0, 2.34f, 6.6f);
 
@@ -264,7 +264,7 @@ public class TowController : MonoBehaviour
             joint.enablePreprocessing = false;
         }
 
-        else if (attachedOb.name.Contains("KRAZ"))
+        else if (attachedBody.name.Contains("KRAZ"))
         {
             joint.connectedAnchor = new Vector3(0, 1, 7);
             joint.yMotion = ConfigurableJointMotion.Limited;
@@ -284,7 +284,7 @@ public class TowController : MonoBehaviour
             joint.enablePreprocessing = false;
         }
 
-        else if (attachedOb.name.Contains("TowKirovets"))
+        else if (attachedBody.name.Contains("TowKirovets"))
         {
             joint.connectedAnchor = new Vector3(0, 2.9f, 9);
             joint.yMotion = ConfigurableJointMotion.Limited;
@@ -305,10 +305,10 @@ public class TowController : MonoBehaviour
             joint.enablePreprocessing = false;
         }
 
-        Debug.Log(attachedOb.name);
+        Debug.Log(attachedBody.name);
         // The body is connected only after every setting is applied; making it non-kinematic hands
         // the loaded vehicle to the physics solver so the joint can drag it.
-        joint.connectedBody = attachedOb;
+        joint.connectedBody = attachedBody;
         joint.connectedBody.isKinematic = false;
     }
 

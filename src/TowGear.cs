@@ -29,7 +29,7 @@ public class TowGear : MonoBehaviour {
     /// </summary>
     void ChangeGear (float val) {
         int result = Mathf.RoundToInt (val);
-        switch (Mathf.RoundToInt (result)) {
+        switch (result) {
         case 0:
             gearBoxScrollbar.value = 0;
             rcc.changingGear = false;

@@ -13,14 +13,14 @@ public class TreesKostil : MonoBehaviour
 	    for (int i = 0; i < gameObject.transform.childCount - 1; i++)
 	    {
 	        GameObject empty =  gameObject.transform.GetChild(i).gameObject;
-            GameObject logStatick = Instantiate(log, empty.transform.position, Quaternion.Euler(-90, 0, 0)) as GameObject;
-	        logStatick.transform.SetParent(empty.transform);
+            GameObject staticLog = Instantiate(log, empty.transform.position, Quaternion.Euler(-90, 0, 0));
+	        staticLog.transform.SetParent(empty.transform);
 	    }
 
         for (int i = 0; i < gameObject.transform.childCount - 1; i++)
         {
             GameObject empty = gameObject.transform.GetChild(i).gameObject;
-            GameObject ropeTrigger = Instantiate(treeRopeZone, empty.transform.position, Quaternion.Euler(-90, 0, 0)) as GameObject;
+            GameObject ropeTrigger = Instantiate(treeRopeZone, empty.transform.position, Quaternion.Euler(-90, 0, 0));
             ropeTrigger.transform.SetParent(empty.transform);
         }
 	}
