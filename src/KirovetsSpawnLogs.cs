@@ -69,14 +69,14 @@ public class KirovetsSpawnLogs : MonoBehaviour
         // on.
         SetInitialTransforms();
 
-        foreach (var l in loggingTruckLogs)
+        foreach (var log in loggingTruckLogs)
         {
-            l.gameObject.SetActive(false);
+            log.gameObject.SetActive(false);
         }
 
-        foreach (var l in loggingTruckLogs2)
+        foreach (var log in loggingTruckLogs2)
         {
-            l.gameObject.SetActive(false);
+            log.gameObject.SetActive(false);
         }
     }
 
@@ -84,15 +84,15 @@ public class KirovetsSpawnLogs : MonoBehaviour
     {
         SetInitialTransforms();
 
-        foreach (var l in loggingTruckLogs)
+        foreach (var log in loggingTruckLogs)
         {
-            l.gameObject.SetActive(true);
+            log.gameObject.SetActive(true);
 
         }
 
-        foreach (var l in loggingTruckLogs2)
+        foreach (var log in loggingTruckLogs2)
         {
-            l.gameObject.SetActive(true);
+            log.gameObject.SetActive(true);
 
         }
     }
